@@ -55,7 +55,7 @@ namespace Autotext.Tests
             string[] script = Drop(
                 "{ Texts of the main menu.\n  [Old] [Unused] }\n" +
                 "[<c1><f2>\"It's here\"] [Greet]\n" +
-                "[Two\nlines]\t[Multi]\n" +
+                "[Two\nlines] [Multi]\n" +
                 "[No tag] []\n");
 
             Assert.Equal(new[]
