@@ -79,10 +79,13 @@ namespace Autotext
                 if (bracket == 0)
                     break;
                 int close_bracket = data.IndexOf("]", bracket);
+                if (close_bracket == -1)
+                    break;
                 // Escapes newlines and quotes so the text can sit inside a double-quoted string in
                 // the written script.
                 entry.text = data.Substring(bracket, close_bracket - bracket)
                     .Replace("\t", "")
+                    .Replace("\r\n", "\\n")
                     .Replace("\n", "\\n")
                     .Replace("\"", "\\\"")
                     .Replace("'", "\\'");
@@ -91,6 +94,8 @@ namespace Autotext
 
                 bracket = data.IndexOf("[", curPos) + 1;
                 close_bracket = data.IndexOf("]", bracket);
+                if (bracket == 0 || close_bracket == -1)
+                    break;
 
                 // The tag's line breaks are stripped here and the tag is trimmed when written,
                 // since it becomes part of an object name.
@@ -103,7 +108,7 @@ namespace Autotext
                 // check to see if color tag
                 int color_tag = entry.text.IndexOf("<c");
 
-                if (color_tag != -1)
+                if (color_tag != -1 && entry.text.IndexOf(">", color_tag) != -1)
                 {
                     close_bracket = entry.text.IndexOf(">", color_tag);
                     entry.color = entry.text.Substring(color_tag + 2, close_bracket - (color_tag + 2));
@@ -114,7 +119,7 @@ namespace Autotext
                 // check to see if font tag
                 int font_tag = entry.text.IndexOf("<f");
 
-                if (font_tag != -1)
+                if (font_tag != -1 && entry.text.IndexOf(">", font_tag) != -1)
                 {
                     close_bracket = entry.text.IndexOf(">", font_tag);
                     entry.font = entry.text.Substring(font_tag + 2, close_bracket - (font_tag + 2));
@@ -146,7 +151,7 @@ namespace Autotext
             {
                 Entry entry = list[i];
 
-                if (entry.tag.Length > 0)
+                if (entry.tag.Trim().Length > 0)
                 {
                     // Entries without a tag produce no script object.
                     sw.WriteLine("$Autotext." + entry.tag.Trim() + " = new ScriptObject(Autotext" + entry.tag.Trim() + ") {");
@@ -220,19 +225,16 @@ namespace Autotext
                 curPos = start_block + 1;
             }
 
-            // An odd count means the last span never closed; at nesting depth one it runs to the
-            // end of the data.
+            // An odd count means the last span never closed, so it runs to the end of the data;
+            // deeper than one, inner blocks were left open too and the user is told.
             if (blockTags.Count % 2 != 0)
             {
-                if (level == 1)
-                {
-                    // add the rest of the data to the list
-                    blockTags.Add(data.Length);
-                }
-                else
+                if (level != 1)
                 {
                     MessageBox.Show("Invalid block comment count.");
                 }
+                // add the rest of the data to the list
+                blockTags.Add(data.Length);
             }
 
             // Spans are removed from the last pair backward so earlier offsets stay valid after

@@ -45,7 +45,12 @@ namespace Autotext.Tests
         {
             string file = Path.Combine(gameFolder, "autotext.txt");
             File.WriteAllText(file, autotext);
-            RaiseOnDropPanel("OnDragDrop", file);
+            // The drop may show a message box; its modal loop runs this timer, which closes it.
+            using (Timer closeMessage = new Timer { Interval = 100, Enabled = true })
+            {
+                closeMessage.Tick += (sender, e) => Form.ActiveForm?.Close();
+                RaiseOnDropPanel("OnDragDrop", file);
+            }
             return File.ReadAllLines(Path.Combine(gameFolder, "game", "gameScripts", "UI", "Autotext.cs"));
         }
 
@@ -56,7 +61,8 @@ namespace Autotext.Tests
                 "{ Texts of the main menu.\n  [Old] [Unused] }\n" +
                 "[<c1><f2>\"It's here\"] [Greet]\n" +
                 "[Two\nlines] [Multi]\n" +
-                "[No tag] []\n");
+                "[No tag] []\n" +
+                "[Blank tag] [ ]\n");
 
             Assert.Equal(new[]
             {
@@ -82,20 +88,32 @@ namespace Autotext.Tests
             Assert.Equal(effect, RaiseOnDropPanel("OnDragEnter", file).Effect);
         }
 
+        private static readonly string[] KeptScript =
+        {
+            "$Autotext = new ScriptObject() { canSave = false; };",
+            "$Autotext.Kept = new ScriptObject(AutotextKept) {",
+            "\t text = \"Kept\";",
+            "\t canSave = false;",
+            "};",
+        };
+
         [Theory]
         [InlineData("{ { [Gone] [Inner] } [Gone] [Middle] } [Kept] [Kept]")]
         [InlineData("[Kept] [Kept] { [Gone] [Open]")]
         [InlineData("[Gone] [Start] } [Kept] [Kept]")]
+        [InlineData("[Kept] [Kept] { { [Gone] [Open]")]
         public void CommentsAreCutOut(string autotext)
         {
-            Assert.Equal(new[]
-            {
-                "$Autotext = new ScriptObject() { canSave = false; };",
-                "$Autotext.Kept = new ScriptObject(AutotextKept) {",
-                "\t text = \"Kept\";",
-                "\t canSave = false;",
-                "};",
-            }, Drop(autotext));
+            Assert.Equal(KeptScript, Drop(autotext));
+        }
+
+        [Theory]
+        [InlineData("[Kept] [Kept] [Lone]")]
+        [InlineData("[Kept] [Kept] [Open")]
+        [InlineData("[Kept] [Kept] [Text] [Open")]
+        public void EntriesEndAtAnUnpairedBracket(string autotext)
+        {
+            Assert.Equal(KeptScript, Drop(autotext));
         }
     }
 }
