@@ -244,8 +244,7 @@ namespace Autotext
                 int endPoint = blockTags[blockTags.Count - 1];
                 int startPoint = blockTags[blockTags.Count - 2];
                 blockTags.RemoveRange(blockTags.Count - 2, 2);
-                string front = data.Substring(0, startPoint);
-                data = front + data.Substring(endPoint, data.Length - endPoint);
+                data = data.Substring(0, startPoint) + data.Substring(endPoint, data.Length - endPoint);
             }
 
             return data;
